@@ -14,11 +14,15 @@ public class ShowPanels : MonoBehaviour
 	
 	public void ShowOptionsPanel()
 	{
+		optionsPanel.SetActive(true);
+		optionsTint.SetActive(true);
 	}
 	
 	
 	public void HideOptionsPanel()
 	{
+		optionsPanel.SetActive(false);
+		optionsTint.SetActive(false);
 	}
     //Call this function to activate and display the Canvas during the main menu
     public void ShowMenu()
@@ -36,10 +40,12 @@ public class ShowPanels : MonoBehaviour
 	
 	public void ShowPausePanel()
 	{
+		pausePanel.SetActive(true);
 	}
 	
 	
 	public void HidePausePanel()
 	{
+		pausePanel.SetActive(false);
 	}
 }
