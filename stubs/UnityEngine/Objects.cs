@@ -35,7 +35,7 @@ namespace UnityEngine
 			foreach (var pair in map)
 				for (var t = pair.Key.GetType(); pair.Key is Component && t != typeof(Object); t = t.BaseType)
 					foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-						if (!f.IsNotSerialized)
+						if (!f.IsDefined(typeof(NonSerializedAttribute)))
 						{
 							var v = f.GetValue(pair.Key);
 							f.SetValue(pair.Value, v is Object o && map.TryGetValue(o, out var m) ? m : v);
