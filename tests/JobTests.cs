@@ -56,12 +56,7 @@ public class JobTests : Scenes
 		Assert.Equal("-10", Score.scoreChangeCanvas.text);
 		Touch(spawner.redBalloon, First);
 		Frames(1);
-		Assert.Equal(8, Body.gravityScale);
-		Assert.Equal(14, Body.velocity.x);
-		Assert.Equal(0.675f, GameObject.Find("Ground").GetComponent<Scroll>().speed);
-		Assert.Equal(1.2f, Player.GetComponent<AudioSource>().pitch);
-		Assert.Equal("9", Find<CollisionDetection>().countdown.text);
-		Assert.Equal(20, Jump(), 1);
+		AssertSpeed(8, 14, 0.675f, 1.2f, "9", 20);
 	}
 
 	[Fact]

@@ -66,12 +66,7 @@ public class RuleTests : Scenes
 		Seconds(5);
 		Touch(spawner.redBalloon);
 		Seconds(5);
-		Assert.Equal(4, Body.gravityScale);
-		Assert.Equal(11, Body.velocity.x);
-		Assert.Equal(0.528f, GameObject.Find("Ground").GetComponent<Scroll>().speed);
-		Assert.Equal(1f, Player.GetComponent<AudioSource>().pitch);
-		Assert.Equal("0", Find<CollisionDetection>().countdown.text);
-		Assert.Equal(14, Jump(), 1);
+		AssertSpeed(4, 11, 0.528f, 1, "0", 14);
 	}
 
 	[Fact]

@@ -82,6 +82,17 @@ public abstract class Scenes
 		return Body.velocity.y;
 	}
 
+	// What the red balloon's speed-up sets, and the jump that follows.
+	protected static void AssertSpeed(float gravity, float speed, float scroll, float pitch, string countdown, float jump)
+	{
+		Assert.Equal(gravity, Body.gravityScale);
+		Assert.Equal(speed, Body.velocity.x);
+		Assert.Equal(scroll, GameObject.Find("Ground").GetComponent<Scroll>().speed);
+		Assert.Equal(pitch, Player.GetComponent<AudioSource>().pitch);
+		Assert.Equal(countdown, Find<CollisionDetection>().countdown.text);
+		Assert.Equal(jump, Jump(), 1);
+	}
+
 	protected void Die()
 	{
 		Touch(spawner.obj[0]);
