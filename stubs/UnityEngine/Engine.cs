@@ -60,8 +60,7 @@ namespace UnityEngine
 			s_Frame++;
 			Wake();
 			Step(Time.deltaTime);
-			foreach (var b in Active<MonoBehaviour>().Where(b => b.m_Started).ToList())
-				Send(b, "Update");
+			SendStarted("Update");
 			foreach (var t in s_Timers.ToList())
 				if (t.frame < s_Frame && t.due <= Time.time && s_Timers.Remove(t) && t.owner)
 				{
@@ -70,8 +69,7 @@ namespace UnityEngine
 					else
 						Send(t.owner, t.method);
 				}
-			foreach (var b in Active<MonoBehaviour>().Where(b => b.m_Started).ToList())
-				Send(b, "OnGUI");
+			SendStarted("OnGUI");
 			foreach (var d in s_Destroys.ToList())
 				if (d.due <= Time.time && s_Destroys.Remove(d))
 					Kill(d.obj);
@@ -118,6 +116,12 @@ namespace UnityEngine
 			var m = b.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			if (m != null && m.GetParameters().Length == args.Length && b.gameObject.activeInHierarchy)
 				Guard(() => m.Invoke(b, args));
+		}
+
+		static void SendStarted(string name)
+		{
+			foreach (var b in Active<MonoBehaviour>().Where(b => b.m_Started).ToList())
+				Send(b, name);
 		}
 
 		// Logs an exception and goes on, as the engine does.
