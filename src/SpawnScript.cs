@@ -38,7 +38,7 @@ public class SpawnScript : MonoBehaviour {
 																						//That's why it uses the height difference to the wall
 		Instantiate (ground, pos, Quaternion.identity); // instantiate Ground asset at the position. No rotation
 
-		// Invoke by name reschedules this method, but nothing in the shown code starts
+		// Invoke by name reschedules this method, but nothing in this project starts
 		// SpawnGround.
 		Invoke ("SpawnGround", 1.5f); // call again after 1.5 seconds
 	}
