@@ -1,6 +1,6 @@
-// The start: does the engine's part on the stand-in. It builds the Menu, Game and Highscore scenes
-// with the values an editor would have set, runs frames in real time and turns key presses into
-// input and button presses.
+// The console program that starts the game: it does the engine's part on the stand-in. It builds
+// the Menu, Game and Highscore scenes with the values an editor would have set, runs frames in
+// real time and turns key presses into input and button presses.
 using System;
 using UnityEngine;
 using UnityEngine.Audio;
